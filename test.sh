@@ -4,7 +4,6 @@ set -uo pipefail
 cd "$(dirname "$0")"
 bash build.sh || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-export MONO_IOMAP=all
 xvfb-run -a mono "$runner" bin/Tests/Tests.dll -noshadow -parallel none -xml bin/test-results.xml
 code=$?
 total=$(grep -o 'total="[0-9]*"' bin/test-results.xml | head -1 | grep -o '[0-9]*')

@@ -83,8 +83,9 @@ namespace UpdateTask
             foreach (var par in args)
             {
                 string thisPar;
-                // An empty argument has no first character, and this line throws for it.
-                if ((par[0] == '-') || (par[0] == '/'))
+                // An empty argument has no first character, and this line throws for it. Where '/'
+                // separates folders (Mono on Unix), it starts a path such as -workdir's, not a key.
+                if ((par[0] == '-') || (par[0] == '/' && Path.DirectorySeparatorChar != '/'))
                 {
                     currentPar = "";
                     thisPar = par.ToLower().Substring(1);
