@@ -45,7 +45,7 @@ namespace TwainDelo
             {
                 if (!del.KeyExists("ini_file"))
                     Log.Write("Key \"ini_file\" doesn't exist.\n");
-                if (!del.KeyExists("tempPath"))
+                if (!del.KeyExists("temppath"))
                     Log.Write("Key \"temppath\" doesn't exist.\n");
             }
             Log.Write("Get data from BRIRARIAEnvironment is finished.\n");
