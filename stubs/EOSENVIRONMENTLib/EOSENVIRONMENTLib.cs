@@ -115,13 +115,11 @@ namespace EOSENVIRONMENTLib
             Store.Write(Store.Read().Where(r => r[0] != "notification").ToList());
         }
 
-        /// <summary>A name of Type.Missing notifies every registered notification.</summary>
+        /// <summary>A name that is not a string (Type.Missing) notifies them all, recorded as "*".</summary>
         public void Notify(object name, int wParam, int lParam, int reserved)
         {
             var rows = Store.Read();
-            var names = name is string ? new[] { (string)name } : rows.Where(r => r[0] == "notification").Select(r => r[1]).ToArray();
-            foreach (var n in names)
-                rows.Add(new[] { "notified", n, wParam.ToString(), lParam.ToString(), reserved.ToString() });
+            rows.Add(new[] { "notified", name as string ?? "*", wParam.ToString(), lParam.ToString(), reserved.ToString() });
             Store.Write(rows);
         }
     }

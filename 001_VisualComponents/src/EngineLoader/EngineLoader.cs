@@ -18,7 +18,7 @@ namespace EngineLoader
         /// stdcall, and the strings are passed as Unicode.
         /// </summary>
         [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Unicode)]
-        private delegate Int32 GetEngineObject([In] string devSN, [In] string reserved1, [In] string reserved2, [Out, MarshalAs(UnmanagedType.Interface)] ref IEngine engine);
+        private delegate Int32 GetEngineObject([In] string devSN, [In] string reserved1, [In] string reserved2, [In, Out, MarshalAs(UnmanagedType.Interface)] ref IEngine engine);
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate Int32 DeinitializeEngine();
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
