@@ -3,8 +3,10 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 bash build.sh || exit 1
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-xvfb-run -a mono "$runner" bin/Tests/Tests.dll -noshadow -parallel none -xml bin/test-results.xml
+# The runner is copied beside the tests: forms that keep files beside the program (finn.ini) keep them there.
+rm -rf bin/xunit && cp -r ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 bin/xunit
+runner=bin/xunit/xunit.console.exe
+xvfb-run -a mono "$runner" bin/Tests/Tests.dll -noshadow -parallel none -verbose -xml bin/test-results.xml
 code=$?
 total=$(grep -o 'total="[0-9]*"' bin/test-results.xml | head -1 | grep -o '[0-9]*')
 failed=$(grep -o 'failed="[0-9]*"' bin/test-results.xml | head -1 | grep -o '[0-9]*')

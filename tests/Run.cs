@@ -27,12 +27,13 @@ namespace Tests
         /// <summary>Runs to the end; gives the exit code as the shell sees it (0..255) and the output.</summary>
         public static int Wait(Process process, out string output, int seconds = 120)
         {
-            output = process.StandardOutput.ReadToEnd();
+            var read = process.StandardOutput.ReadToEndAsync();
             if (!process.WaitForExit(seconds * 1000))
             {
                 process.Kill();
-                throw new TimeoutException("still running: " + output);
+                throw new TimeoutException("still running after " + seconds + " s");
             }
+            output = read.Result;
             return process.ExitCode & 0xFF;
         }
     }

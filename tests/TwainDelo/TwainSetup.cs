@@ -78,9 +78,12 @@ namespace Tests.TwainDelo
         {
             for (int i = 0; i < seconds * 5; i++)
             {
-                foreach (string id in Xdotool("search --name .").Split('\n').Where(l => l.Length > 0))
+                foreach (string id in Xdotool("search --onlyvisible --name .").Split('\n').Where(l => l.Length > 0))
                     if (Xdotool("getwindowname " + id) == title)
+                    {
+                        Thread.Sleep(500);  // mapped and painted before it is used
                         return id;
+                    }
                 Thread.Sleep(200);
             }
             throw new TimeoutException("no window " + title);
@@ -96,6 +99,17 @@ namespace Tests.TwainDelo
         {
             Xdotool("key " + string.Join(" ", keys));
             Thread.Sleep(300);
+        }
+
+        /// <summary>Clicks the OK of the program's message box until the program ends.</summary>
+        public static void AnswerUntilExit(Process process)
+        {
+            string ok = FindWindow("OK");
+            for (int i = 0; i < 60 && !process.WaitForExit(0); i++)
+            {
+                Click(ok, 20, 10);
+                process.WaitForExit(700);
+            }
         }
 
         public static void Type(string text)
