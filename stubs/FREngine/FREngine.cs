@@ -407,7 +407,10 @@ namespace FREngine
         }
     }
 
-    /// <summary>Writes one multipage TIFF; the file is rewritten with every page added.</summary>
+    /// <summary>
+    /// Writes one multipage TIFF (uncompressed RGB, one strip a page); the file is rewritten with
+    /// every page added, since nothing closes the writer.
+    /// </summary>
     public class MultipageImageWriter
     {
         readonly string _fileName;
@@ -422,19 +425,42 @@ namespace FREngine
         public void AddPage(FRImage image)
         {
             _pages.Add(image.Bitmap);
-            var codec = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Tiff.Guid);
-            var first = new EncoderParameters(1);
-            first.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)EncoderValue.MultiFrame);
-            var next = new EncoderParameters(1);
-            next.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)EncoderValue.FrameDimensionPage);
-            var head = (Bitmap)_pages[0].Clone();
-            head.Save(_fileName, codec, first);
-            foreach (var page in _pages.Skip(1))
-                head.SaveAdd(page, next);
-            var flush = new EncoderParameters(1);
-            flush.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)EncoderValue.Flush);
-            head.SaveAdd(flush);
-            head.Dispose();
+            using (var writer = new BinaryWriter(File.Create(_fileName)))
+            {
+                writer.Write(new byte[] { (byte)'I', (byte)'I', 42, 0 });
+                writer.Write(8u);
+                for (int p = 0; p < _pages.Count; p++)
+                {
+                    var page = _pages[p];
+                    byte[] rgb = new byte[page.Width * page.Height * 3];
+                    for (int y = 0, i = 0; y < page.Height; y++)
+                        for (int x = 0; x < page.Width; x++)
+                        {
+                            var c = page.GetPixel(x, y);
+                            rgb[i++] = c.R; rgb[i++] = c.G; rgb[i++] = c.B;
+                        }
+                    const int tags = 10;
+                    long ifd = writer.BaseStream.Position, bits = ifd + 2 + tags * 12 + 4, data = bits + 6;
+                    var entries = new[]
+                    {
+                        new[] { 256, 4, 1, page.Width }, new[] { 257, 4, 1, page.Height }, new[] { 258, 3, 3, (int)bits },
+                        new[] { 259, 3, 1, 1 }, new[] { 262, 3, 1, 2 }, new[] { 273, 4, 1, (int)data }, new[] { 277, 3, 1, 3 },
+                        new[] { 278, 4, 1, page.Height }, new[] { 279, 4, 1, rgb.Length }, new[] { 284, 3, 1, 1 },
+                    };
+                    writer.Write((ushort)tags);
+                    foreach (var e in entries)
+                    {
+                        writer.Write((ushort)e[0]); writer.Write((ushort)e[1]); writer.Write(e[2]);
+                        if (e[1] == 3 && e[2] == 1) { writer.Write((ushort)e[3]); writer.Write((ushort)0); }
+                        else writer.Write(e[3]);
+                    }
+                    long next = data + rgb.Length + (rgb.Length & 1);
+                    writer.Write(p + 1 < _pages.Count ? (uint)next : 0u);
+                    writer.Write(new ushort[] { 8, 8, 8 }.SelectMany(BitConverter.GetBytes).ToArray());
+                    writer.Write(rgb);
+                    if ((rgb.Length & 1) == 1) writer.Write((byte)0);
+                }
+            }
         }
     }
 
