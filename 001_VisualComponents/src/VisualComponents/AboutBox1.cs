@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -10,27 +9,59 @@ namespace VisualComponents
     /// </summary>
     public class AboutBox1 : Form
     {
+        private Label labelProductName;
+        private Label labelVersion;
+        private Label labelCopyright;
+        private Label labelCompanyName;
+        private Label labelDescription;
+        private Button okButton;
+
         public AboutBox1()
         {
-            Assembly assembly = Assembly.GetExecutingAssembly();
-            Text = "О программе " + AssemblyTitle;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(360, 170);
+            InitializeComponent();
+            Text = Text + " " + AssemblyTitle;
+            labelProductName.Text = AssemblyTitle;
+            labelVersion.Text = labelVersion.Text + " " + Assembly.GetExecutingAssembly().GetName().Version;
+            labelCopyright.Text = Attribute<AssemblyCopyrightAttribute>(a => a.Copyright);
+            labelCompanyName.Text = Attribute<AssemblyCompanyAttribute>(a => a.Company);
+            labelDescription.Text = Attribute<AssemblyDescriptionAttribute>(a => a.Description);
+        }
 
-            var info = new Label
-            {
-                Location = new Point(12, 12),
-                Size = new Size(336, 110),
-                Text = string.Join(Environment.NewLine, AssemblyTitle, "Версия " + assembly.GetName().Version,
-                    Attribute<AssemblyCopyrightAttribute>(a => a.Copyright), Attribute<AssemblyCompanyAttribute>(a => a.Company),
-                    Attribute<AssemblyDescriptionAttribute>(a => a.Description)),
-            };
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(273, 135), Size = new Size(75, 25) };
-            Controls.Add(info);
-            Controls.Add(ok);
-            AcceptButton = CancelButton = ok;
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AboutBox1));
+            this.labelProductName = new Label();
+            this.labelVersion = new Label();
+            this.labelCopyright = new Label();
+            this.labelCompanyName = new Label();
+            this.labelDescription = new Label();
+            this.okButton = new Button();
+            this.SuspendLayout();
+            resources.ApplyResources(this.labelProductName, "labelProductName");
+            this.labelProductName.Name = "labelProductName";
+            resources.ApplyResources(this.labelVersion, "labelVersion");
+            this.labelVersion.Name = "labelVersion";
+            resources.ApplyResources(this.labelCopyright, "labelCopyright");
+            this.labelCopyright.Name = "labelCopyright";
+            resources.ApplyResources(this.labelCompanyName, "labelCompanyName");
+            this.labelCompanyName.Name = "labelCompanyName";
+            resources.ApplyResources(this.labelDescription, "labelDescription");
+            this.labelDescription.Name = "labelDescription";
+            resources.ApplyResources(this.okButton, "okButton");
+            this.okButton.DialogResult = DialogResult.OK;
+            this.okButton.Name = "okButton";
+            resources.ApplyResources(this, "$this");
+            this.AcceptButton = this.okButton;
+            this.CancelButton = this.okButton;
+            this.Controls.Add(this.okButton);
+            this.Controls.Add(this.labelDescription);
+            this.Controls.Add(this.labelCompanyName);
+            this.Controls.Add(this.labelCopyright);
+            this.Controls.Add(this.labelVersion);
+            this.Controls.Add(this.labelProductName);
+            this.Name = "AboutBox1";
+            this.ShowInTaskbar = false;
+            this.ResumeLayout(false);
         }
 
         public string AssemblyTitle

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using FREngine;
@@ -26,31 +25,20 @@ namespace VisualComponents
 
         readonly IniSettings iniSettings;
         readonly VariantOptions variantOptions;
-        readonly ComboBox cbFormat = new ComboBox { Name = "cbFormat", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(110, 12), Size = new Size(180, 21) };
-        readonly Button btOptions = new Button { Name = "btOptions", Text = "Параметры...", Location = new Point(296, 11), Size = new Size(96, 23) };
-        readonly TextBox tbFileName = new TextBox { Name = "tbFileName", Location = new Point(110, 44), Size = new Size(282, 20) };
-        readonly CheckBox chbSelectedPages = new CheckBox { Name = "chbSelectedPages", Text = "Только выделенные страницы", Location = new Point(110, 74), Size = new Size(282, 20) };
-        readonly Button btOK = new Button { Name = "btOK", Text = "Сохранить", Location = new Point(236, 110), Size = new Size(75, 25) };
-        readonly Button btCancel = new Button { Name = "btCancel", Text = "Отмена", DialogResult = DialogResult.Cancel, Location = new Point(317, 110), Size = new Size(75, 25) };
+        private Label label1;
+        private Label label2;
+        private ComboBox cbFormat;
+        private Button btOptions;
+        private TextBox tbFileName;
+        private CheckBox chbSelectedPages;
+        private Button btOK;
+        private Button btCancel;
 
         public ConvertFormatForm(IniSettings _iniSettings, VariantOptions _variantOptions)
         {
+            InitializeComponent();
             iniSettings = _iniSettings;
             variantOptions = _variantOptions;
-
-            Text = "Сохранение";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(404, 147);
-            Controls.AddRange(new Control[]
-            {
-                new Label { Text = "Формат:", Location = new Point(12, 15), Size = new Size(92, 18) }, cbFormat, btOptions,
-                new Label { Text = "Имя файла:", Location = new Point(12, 47), Size = new Size(92, 18) }, tbFileName,
-                chbSelectedPages, btOK, btCancel,
-            });
-            AcceptButton = btOK;
-            CancelButton = btCancel;
 
             // Only the formats that ValidFormats names (by id or extension), when it names any.
             string[] valid = iniSettings.ValidFormats();
@@ -63,9 +51,61 @@ namespace VisualComponents
             tbFileName.Text = iniSettings.fileName.Length > 0 ? iniSettings.fileName : "scan";
             chbSelectedPages.Checked = iniSettings._selectedPages;
 
-            cbFormat.SelectedIndexChanged += (s, e) => EnableOptions();
-            btOptions.Click += btOptions_Click;
-            btOK.Click += btOK_Click;
+            EnableOptions();
+        }
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ConvertFormatForm));
+            this.label1 = new Label();
+            this.cbFormat = new ComboBox();
+            this.btOptions = new Button();
+            this.label2 = new Label();
+            this.tbFileName = new TextBox();
+            this.chbSelectedPages = new CheckBox();
+            this.btOK = new Button();
+            this.btCancel = new Button();
+            this.SuspendLayout();
+            resources.ApplyResources(this.label1, "label1");
+            this.label1.Name = "label1";
+            resources.ApplyResources(this.cbFormat, "cbFormat");
+            this.cbFormat.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cbFormat.Name = "cbFormat";
+            this.cbFormat.SelectedIndexChanged += new EventHandler(this.cbFormat_SelectedIndexChanged);
+            resources.ApplyResources(this.btOptions, "btOptions");
+            this.btOptions.Name = "btOptions";
+            this.btOptions.Click += new EventHandler(this.btOptions_Click);
+            resources.ApplyResources(this.label2, "label2");
+            this.label2.Name = "label2";
+            resources.ApplyResources(this.tbFileName, "tbFileName");
+            this.tbFileName.Name = "tbFileName";
+            resources.ApplyResources(this.chbSelectedPages, "chbSelectedPages");
+            this.chbSelectedPages.Name = "chbSelectedPages";
+            resources.ApplyResources(this.btOK, "btOK");
+            this.btOK.Name = "btOK";
+            this.btOK.Click += new EventHandler(this.btOK_Click);
+            resources.ApplyResources(this.btCancel, "btCancel");
+            this.btCancel.DialogResult = DialogResult.Cancel;
+            this.btCancel.Name = "btCancel";
+            resources.ApplyResources(this, "$this");
+            this.AcceptButton = this.btOK;
+            this.CancelButton = this.btCancel;
+            this.Controls.Add(this.btCancel);
+            this.Controls.Add(this.btOK);
+            this.Controls.Add(this.chbSelectedPages);
+            this.Controls.Add(this.tbFileName);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.btOptions);
+            this.Controls.Add(this.cbFormat);
+            this.Controls.Add(this.label1);
+            this.Name = "ConvertFormatForm";
+            this.ShowInTaskbar = false;
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private void cbFormat_SelectedIndexChanged(object sender, EventArgs e)
+        {
             EnableOptions();
         }
 
