@@ -16,8 +16,9 @@ namespace Tests.TwainDelo
         {
             var setup = new TwainSetup("ShowUI=1\nDefaultSource=Feeder\nAutofeed=0\nFilename=IMG\nFileFormat=JPEG image\n");
             File.WriteAllText(Path.Combine(setup.Out, "Page1.png"), "kept");
+            var before = Screen.Windows("Сканирование");
             var process = Run.Start("TwainDelo/TwainDelo.exe", "", setup.Environment());
-            string window = Screen.FindWindow("Сканирование");
+            string window = Screen.FindWindow("Сканирование", before);
 
             Screen.Click(window, FormatX, FormatY);
             Screen.Keys("Up", "Return");                       // JPEG image -> PNG image
@@ -58,8 +59,9 @@ namespace Tests.TwainDelo
         public void CancelEndsTheProgramAndSendsAnEmptyList()
         {
             var setup = new TwainSetup("ShowUI=1\n");
+            var before = Screen.Windows("Сканирование");
             var process = Run.Start("TwainDelo/TwainDelo.exe", "", setup.Environment());
-            Screen.Click(Screen.FindWindow("Сканирование"), CancelX, ButtonsY);
+            Screen.Click(Screen.FindWindow("Сканирование", before), CancelX, ButtonsY);
 
             string output;
             Assert.Equal(0, Run.Wait(process, out output));

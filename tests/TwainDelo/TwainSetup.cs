@@ -74,16 +74,23 @@ namespace Tests.TwainDelo
             return output.Trim();
         }
 
-        public static string FindWindow(string title, int seconds = 60)
+        /// <summary>The visible windows with this title now, so that a later search finds only new ones.</summary>
+        public static List<string> Windows(string title)
+        {
+            return Xdotool("search --onlyvisible --name .").Split('\n').Where(id => id.Length > 0 && Xdotool("getwindowname " + id) == title).ToList();
+        }
+
+        /// <summary>A visible window with this title that is not one of those seen before.</summary>
+        public static string FindWindow(string title, ICollection<string> before, int seconds = 60)
         {
             for (int i = 0; i < seconds * 5; i++)
             {
-                foreach (string id in Xdotool("search --onlyvisible --name .").Split('\n').Where(l => l.Length > 0))
-                    if (Xdotool("getwindowname " + id) == title)
-                    {
-                        Thread.Sleep(500);  // mapped and painted before it is used
-                        return id;
-                    }
+                string id = Windows(title).FirstOrDefault(w => !before.Contains(w));
+                if (id != null)
+                {
+                    Thread.Sleep(500);  // mapped and painted before it is used
+                    return id;
+                }
                 Thread.Sleep(200);
             }
             throw new TimeoutException("no window " + title);
@@ -102,9 +109,9 @@ namespace Tests.TwainDelo
         }
 
         /// <summary>Clicks the OK of the program's message box until the program ends.</summary>
-        public static void AnswerUntilExit(Process process)
+        public static void AnswerUntilExit(Process process, ICollection<string> before)
         {
-            string ok = FindWindow("OK");
+            string ok = FindWindow("OK", before);
             for (int i = 0; i < 60 && !process.WaitForExit(0); i++)
             {
                 Click(ok, 20, 10);

@@ -42,8 +42,9 @@ namespace Tests.VisualComponents
         public void WithTheViewerRegisteredTheStartEndsAtTheLicenceCheckAndNotifiesTheHost()
         {
             RegisterViewer(true);
+            var before = Screen.Windows("OK");
             var process = Start();
-            Screen.AnswerUntilExit(process);
+            Screen.AnswerUntilExit(process, before);
 
             string output;
             Assert.Equal(0, Run.Wait(process, out output));
@@ -58,9 +59,11 @@ namespace Tests.VisualComponents
             RegisterViewer(false);
             try
             {
+                var before = Screen.Windows("OK");
+                var warnings = Screen.Windows("Внимание");
                 var process = Start();
-                Screen.FindWindow("Внимание");
-                Screen.AnswerUntilExit(process);
+                Screen.FindWindow("Внимание", warnings);
+                Screen.AnswerUntilExit(process, before);
 
                 string output;
                 Assert.Equal(0, Run.Wait(process, out output));
