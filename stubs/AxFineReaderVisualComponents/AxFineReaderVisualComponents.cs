@@ -1,7 +1,7 @@
 // Stand-in for the ActiveX wrappers of the FineReader Visual Components (AxFineReaderVisualComponents),
 // which can't be had here. Not the viewers: plain WinForms controls (Mono's AxHost throws, so they do
-// not derive from it) that show nothing but a frame and keep what the program sets: OcxState, Locked,
-// the selected pages, and their events, raised by whoever calls the On... methods.
+// not derive from it) that show nothing but a frame and keep what the program sets: OcxState and Locked.
+// Nothing is shown in them, so no page gets selected and their events are never raised.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -48,50 +48,19 @@ namespace AxFineReaderVisualComponents
     {
         public TextValidator GetOcx() { return this; }
 
-        /// <summary>The position where spelling stopped last; null is the document's start.</summary>
-        public EditorPosition SpellPosition { get; private set; }
-        public bool Spelling { get; private set; }
-
-        public void Spell(EditorPosition StartPosition) { SpellPosition = StartPosition; Spelling = true; }
-        public void SpellBlock(int PageIndex, int blockIndex) { Spelling = true; }
-        public void EndSpelling() { Spelling = false; }
+        // No text to check: spelling ends at once.
+        public void Spell(EditorPosition StartPosition) { }
+        public void SpellBlock(int PageIndex, int blockIndex) { }
+        public void EndSpelling() { }
         public void UpdateOptions() { }
     }
 
-    public class DIDocumentViewerEvents_OnCharEvent
-    {
-        public int charCode, repeatCount, keyFlags;
-        public bool handled;
-        public DIDocumentViewerEvents_OnCharEvent(int charCode, int repeatCount, int keyFlags, bool handled)
-        {
-            this.charCode = charCode; this.repeatCount = repeatCount; this.keyFlags = keyFlags; this.handled = handled;
-        }
-    }
-
-    public class DIDocumentViewerEvents_OnActivePageChangedEvent
-    {
-        public FRPage page;
-        public DIDocumentViewerEvents_OnActivePageChangedEvent(FRPage page) { this.page = page; }
-    }
-
-    public class DIDocumentViewerEvents_OnActivePageChangingEvent
-    {
-        public FRPage page;
-        public bool cancel;
-        public DIDocumentViewerEvents_OnActivePageChangingEvent(FRPage page, bool cancel) { this.page = page; this.cancel = cancel; }
-    }
-
-    public class DIDocumentViewerEvents_OnTextEditorModeChangeEvent
-    {
-        public int mode;
-        public DIDocumentViewerEvents_OnTextEditorModeChangeEvent(int mode) { this.mode = mode; }
-    }
-
-    public class DIDocumentViewerEvents_OnDocumentChangedEvent
-    {
-        public FRDocument document;
-        public DIDocumentViewerEvents_OnDocumentChangedEvent(FRDocument document) { this.document = document; }
-    }
+    // The arguments of the document viewer's events; nothing raises them here.
+    public class DIDocumentViewerEvents_OnCharEvent { }
+    public class DIDocumentViewerEvents_OnActivePageChangedEvent { }
+    public class DIDocumentViewerEvents_OnActivePageChangingEvent { }
+    public class DIDocumentViewerEvents_OnTextEditorModeChangeEvent { }
+    public class DIDocumentViewerEvents_OnDocumentChangedEvent { }
 
     public delegate void DIDocumentViewerEvents_OnCharEventHandler(object sender, DIDocumentViewerEvents_OnCharEvent e);
     public delegate void DIDocumentViewerEvents_OnActivePageChangedEventHandler(object sender, DIDocumentViewerEvents_OnActivePageChangedEvent e);
@@ -101,7 +70,7 @@ namespace AxFineReaderVisualComponents
 
     public class AxDocumentViewer : AxControl, DocumentViewer
     {
-        LongsCollection _selected = new LongsCollection();
+        readonly LongsCollection _selected = new LongsCollection();
 
         public event DIDocumentViewerEvents_OnCharEventHandler OnChar;
         public event EventHandler OnPagesSelectionChanged;
@@ -115,15 +84,5 @@ namespace AxFineReaderVisualComponents
 
         /// <summary>The indexes of the pages selected in the viewer.</summary>
         public LongsCollection SelectedPagesIndexes { get { return _selected; } }
-
-        /// <summary>Selects these pages, as a user does, and tells the handlers.</summary>
-        public void SelectPages(params int[] indexes)
-        {
-            _selected = new LongsCollection();
-            foreach (int index in indexes)
-                _selected.Add(index);
-            if (OnPagesSelectionChanged != null)
-                OnPagesSelectionChanged(this, EventArgs.Empty);
-        }
     }
 }

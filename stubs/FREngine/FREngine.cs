@@ -148,10 +148,6 @@ namespace FREngine
 
     public class FRRectangle
     {
-        public int Left { get; set; }
-        public int Top { get; set; }
-        public int Right { get; set; }
-        public int Bottom { get; set; }
     }
 
     public class PDFExportParams
