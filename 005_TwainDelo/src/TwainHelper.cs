@@ -31,7 +31,6 @@ namespace TwainDelo
     {
         private static readonly char[] InvalidFileNameChars = "\\/:*?\"<>|".ToCharArray();
 
-        private static Form parent;
         private static List<string> sources;
         private static DataSource source;
 
@@ -58,11 +57,11 @@ namespace TwainDelo
         public static bool Twain2Available { get { return DataSourceManager.Twain2Available; } }
 
         /// <summary>
-        /// Открывает менеджер источников в режиме из .ini файла и загружает параметры.
+        /// Открывает менеджер источников в режиме из .ini файла и загружает параметры. Форма -
+        /// окно-владелец TWAIN; менеджеру-заместителю оно не нужно.
         /// </summary>
         public static void Init(Form form)
         {
-            parent = form;
             Options = new Options();
             Options.ShowUI = OptionsIniWorker.GetShowUIFlag();
             OptionsIniWorker.LoadUseTwain2(Options, BrirariaEnvironment.PathToIni);
