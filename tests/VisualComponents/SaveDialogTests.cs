@@ -100,5 +100,13 @@ namespace Tests.VisualComponents
                 Assert.True(Dialogs.Control<CheckBox>(again, "chbRunningTitleMode").Checked);
             }
         }
+
+        [Fact]
+        public void AFinnIniValueLongerThanTheBufferOpensTheOptionsDialogWithTheFirstMode()
+        {
+            File.WriteAllText(VisualComponentsForm.GetFinIniFile(), "[PDFExportParams]\nTextExportMode=" + new string('x', 3000) + "\n");
+            using (var options = new PdfFileConvertOptionForm())
+                Assert.Equal("PEM_TextWithPictures", ((IdName<string>)Dialogs.Control<ComboBox>(options, "cbTextExportMode").SelectedItem).id);
+        }
     }
 }

@@ -135,9 +135,14 @@ namespace EngineLoader
         {
             GC.SuppressFinalize(this);
 
-            // A null engine makes repeated calls, including the one from the finalizer, return
-            // without doing anything.
-            if (engine == null) return;
+            // Without an engine only the library is freed, so a load that failed before the
+            // engine existed releases it too, and repeated calls do nothing.
+            if (engine == null)
+            {
+                if (dllHandle != IntPtr.Zero) FreeLibrary(dllHandle);
+                dllHandle = IntPtr.Zero;
+                return;
+            }
 
             engine = null;
             
@@ -177,7 +182,15 @@ namespace EngineLoader
 
         ~EngineLoader()
         {
-            Dispose();
+            // An exception must not leave the finalizer thread, since that ends the process. A
+            // failed DeinitializeEngine is already logged by Dispose.
+            try
+            {
+                Dispose();
+            }
+            catch (Exception)
+            {
+            }
         }
     }
 }

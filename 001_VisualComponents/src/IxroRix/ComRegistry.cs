@@ -23,6 +23,7 @@ namespace IxroRix
                 return null;
 
             object tt = r2.GetValue("");
+            r2.Close();
 
             if (tt == null) 
                 return null;
@@ -33,6 +34,7 @@ namespace IxroRix
                 return null; 
             
             tt = r3.GetValue("");  
+            r3.Close();
             
             if (tt == null) 
                 return null;

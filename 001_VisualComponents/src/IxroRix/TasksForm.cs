@@ -52,12 +52,14 @@ namespace IxroRix
         {
             if (_iniset._TasksShowTasksDialog || showonly)
             {
-                TasksForm tfDialog = new TasksForm(_egineLoader, _iniset);
-                // When opened with showonly, the dialog is kept out of the taskbar.
-                tfDialog.ShowInTaskbar = (showonly) ? false : true;
+                using (TasksForm tfDialog = new TasksForm(_egineLoader, _iniset))
+                {
+                    // When opened with showonly, the dialog is kept out of the taskbar.
+                    tfDialog.ShowInTaskbar = (showonly) ? false : true;
 
-                if (tfDialog.ShowDialog() == DialogResult.OK)
-                    return true;
+                    if (tfDialog.ShowDialog() == DialogResult.OK)
+                        return true;
+                }
             }
             return false;
         }
@@ -119,6 +121,7 @@ namespace IxroRix
             {
                 SelectScanerForm Form_ScanerSettings = new SelectScanerForm(scanManager, iniset);
                 DialogResult dRes = Form_ScanerSettings.ShowDialog();
+                Form_ScanerSettings.Dispose();
 
                 // Settings were already saved above, so cancelling here keeps the new choices but
                 // skips scanning.

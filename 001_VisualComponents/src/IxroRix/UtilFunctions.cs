@@ -117,7 +117,7 @@ namespace IxroRix
                return
                       (ee == 0) ||
                       (ee == '\t') ||
-                      (ee >= 1 && ee <= 30) ||
+                      (ee >= 1 && ee <= 31) ||
                       (ee == '*' || ee == '"' || ee == ':' || ee == '?' || ee == '\\' || ee == '/' || ee == '|' || ee == '>' || ee == '<');
            }) != -1) return Resources.ContainsInvalidCharacters;
 

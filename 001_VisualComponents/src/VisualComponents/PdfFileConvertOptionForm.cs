@@ -27,7 +27,7 @@ namespace VisualComponents
             cbTextExportMode.Items.Add(new IdName<string>("PEM_ImageOnly", IxroRix.Properties.Resources.ImageOnly));
 
             StringBuilder stringBuilder = new StringBuilder(500);
-            SystemFunctions.GetPrivateProfileString(PDFExportParams, "TextExportMode", "PEM_ImageOnText", stringBuilder, (uint)stringBuilder.MaxCapacity, VisualComponentsForm.GetFinIniFile());
+            SystemFunctions.GetPrivateProfileString(PDFExportParams, "TextExportMode", "PEM_ImageOnText", stringBuilder, (uint)stringBuilder.Capacity, VisualComponentsForm.GetFinIniFile());
             UtilFunctions.SelectFromId(cbTextExportMode, stringBuilder.ToString()); //既存のリストの値の設定（指定した値が存在しないとき、設定されない）
             
             stringBuilder = new StringBuilder(500);
@@ -38,14 +38,14 @@ namespace VisualComponents
 
             UtilFunctions.SelectFromId(cbResolution, nResolution);
 
-            SystemFunctions.GetPrivateProfileString(PDFExportFeatures, "RunningTitleMode", "RTM_WriteAsNative",stringBuilder, (uint)stringBuilder.MaxCapacity, VisualComponentsForm.GetFinIniFile());
+            SystemFunctions.GetPrivateProfileString(PDFExportFeatures, "RunningTitleMode", "RTM_WriteAsNative",stringBuilder, (uint)stringBuilder.Capacity, VisualComponentsForm.GetFinIniFile());
             // Only the exact, case-sensitive value RTM_WriteAsNative checks the box. A missing key
             // falls back to that value, so the box starts checked.
             this.chbRunningTitleMode.Checked = ("RTM_WriteAsNative" == stringBuilder.ToString());
 
             stringBuilder = new StringBuilder(500);
 
-            SystemFunctions.GetPrivateProfileString(PDFExportFeatures, "EmbedFonts", "true", stringBuilder, (uint)stringBuilder.MaxCapacity, VisualComponentsForm.GetFinIniFile());
+            SystemFunctions.GetPrivateProfileString(PDFExportFeatures, "EmbedFonts", "true", stringBuilder, (uint)stringBuilder.Capacity, VisualComponentsForm.GetFinIniFile());
             // Only a lowercase "true" checks the box. "True" or "1" leaves it unchecked, and a
             // missing key means checked.
             this.chbEmbedFonts.Checked = ("true" == stringBuilder.ToString());

@@ -56,7 +56,7 @@ namespace VisualComponents
 
             //　コンボボックス指定
             StringBuilder sb = new StringBuilder(500);
-            SystemFunctions.GetPrivateProfileString(RTFExportParams, "PageSynthesisMode", "PSM_RTFExactCopy", sb, (uint)sb.MaxCapacity, VisualComponentsForm.GetFinIniFile());
+            SystemFunctions.GetPrivateProfileString(RTFExportParams, "PageSynthesisMode", "PSM_RTFExactCopy", sb, (uint)sb.Capacity, VisualComponentsForm.GetFinIniFile());
             IdName<String> psm = UtilFunctions.FindItem<String, ComboBox.ObjectCollection>(cbPageSynthesisMode.Items, sb.ToString());
             if (psm != null)
             {
@@ -78,16 +78,16 @@ namespace VisualComponents
             }
 
             sb = new StringBuilder(500);
-            SystemFunctions.GetPrivateProfileString(RTFExportParams, "RunningTitleMode", "RTM_WriteAsNative", sb, (uint)sb.MaxCapacity, VisualComponentsForm.GetFinIniFile());
+            SystemFunctions.GetPrivateProfileString(RTFExportParams, "RunningTitleMode", "RTM_WriteAsNative", sb, (uint)sb.Capacity, VisualComponentsForm.GetFinIniFile());
             // Only an exact, case-sensitive match checks the box, so an unknown value is saved
             // back as RTM_WriteAsText.
             chbRunningTitleMode.Checked = ("RTM_WriteAsNative".Equals(sb.ToString()));
 
-            SystemFunctions.GetPrivateProfileString(RTFExportParams, "KeepTextColor", "true", sb, (uint)sb.MaxCapacity, VisualComponentsForm.GetFinIniFile());
+            SystemFunctions.GetPrivateProfileString(RTFExportParams, "KeepTextColor", "true", sb, (uint)sb.Capacity, VisualComponentsForm.GetFinIniFile());
             // A stored "True" or "1" reads as unchecked, because the match is case-sensitive.
             chbSaveColor.Checked = ("true".Equals(sb.ToString()));
 
-            SystemFunctions.GetPrivateProfileString(RTFExportParams, "PictureFormat", "EPF_Automatic", sb, (uint)sb.MaxCapacity, VisualComponentsForm.GetFinIniFile());
+            SystemFunctions.GetPrivateProfileString(RTFExportParams, "PictureFormat", "EPF_Automatic", sb, (uint)sb.Capacity, VisualComponentsForm.GetFinIniFile());
             chbPictureFormat.Checked = ("EPF_Automatic".Equals(sb.ToString()));
         }
 

@@ -685,12 +685,12 @@ public partial class VisualComponentsForm : Form
 
     private void validateButton_Click(object sender, EventArgs e)
     {
+        if (NoDocumentNoPages()) { 
+            return;
+        }
         if(InCollectionNoOneScaned(GetSelectedPages(true)))
         {
             MessageBox.Show(this, Resources.NoOneRecognizePages, Resources.WarningMB);
-            return;
-        }
-        if (NoDocumentNoPages()) { 
             return;
         }
         try
@@ -949,8 +949,8 @@ public partial class VisualComponentsForm : Form
             SelectScanerForm.ActualScanerSettings(scanManager, iniSettings);
             if (SelectScanerForm.Showing(iniSettings))
             {
-                SelectScanerForm ssf = new SelectScanerForm(scanManager, iniSettings);
-                if (ssf.ShowDialog() != DialogResult.OK) return;
+                using (SelectScanerForm ssf = new SelectScanerForm(scanManager, iniSettings))
+                    if (ssf.ShowDialog() != DialogResult.OK) return;
                 // If the dialog is cancelled or no scanner is chosen, the method returns before
                 // any scan.
                 if (iniSettings._ScannerSelect.Length == 0) return;
@@ -1106,7 +1106,7 @@ public partial class VisualComponentsForm : Form
                     if (variantOptions.curImageOpt.EType == VariantOptions.ExportType.text || variantOptions.curImageOpt.EType == VariantOptions.ExportType.pdf)
                     {
                         StringBuilder _iniKeyValue = new StringBuilder(500);
-                        SystemFunctions.GetPrivateProfileString("PDFExportParams", "TextExportMode", "", _iniKeyValue, (uint)_iniKeyValue.MaxCapacity, GetFinIniFile());
+                        SystemFunctions.GetPrivateProfileString("PDFExportParams", "TextExportMode", "", _iniKeyValue, (uint)_iniKeyValue.Capacity, GetFinIniFile());
                         // Text and PDF exports need recognized pages. The only exception is a PDF
                         // export when finn.ini sets TextExportMode to PEM_ImageOnly. If any page
                         // in the list has no sections, the export stops here.
@@ -1157,12 +1157,12 @@ public partial class VisualComponentsForm : Form
                         {
                             miw.AddPage(page.ImageDocument.ColorImage);
                         }
-                        // No close call is made on the writer. The reference is dropped and a full
-                        // collection forced so the runtime releases the COM object that holds the
-                        // multipage file.
+                        // No close call is made on the writer. The reference is dropped, a full
+                        // collection forced and the finalizers awaited, so the runtime releases the
+                        // COM object that holds the multipage file before the save goes on.
                         miw = null; // close writing
                         GC.Collect();
-                        GC.WaitForFullGCComplete();
+                        GC.WaitForPendingFinalizers();
                     }
                     else
                     {
