@@ -11,8 +11,8 @@ using System.Threading;
 namespace Briraria.Logging
 {
     /// <summary>
-    /// All state is static and shared by every thread: the start/end stacks, the indent, the
-    /// counter and the pending time.
+    /// All state is static. The start/end stacks, the indent and the pending time belong to each
+    /// thread, so a WriteEnd closes the last WriteStart of its own thread; the counter is shared.
     /// </summary>
     class Tracer
     {
@@ -48,10 +48,10 @@ namespace Briraria.Logging
         /// Eleven spaces, shown wherever no elapsed time is pending.
         /// </summary>
         private const string _emptyPerfTime = "           ";
-        private static Stack _stack = new Stack();
-        private static Stack _perfStack = new Stack();
-        private static string _indent = string.Empty;
-        private static string _perfTime = "           ";
+        private static ThreadLocal<Stack> _stack = new ThreadLocal<Stack>(() => new Stack());
+        private static ThreadLocal<Stack> _perfStack = new ThreadLocal<Stack>(() => new Stack());
+        private static ThreadLocal<string> _indent = new ThreadLocal<string>(() => string.Empty);
+        private static ThreadLocal<string> _perfTime = new ThreadLocal<string>(() => _emptyPerfTime);
         /// <summary>
         /// Ticks per second, read once. The tick difference divided by this gives seconds.
         /// </summary>
@@ -133,20 +133,20 @@ namespace Briraria.Logging
                 return;
 
             // Each WriteStart must be matched by exactly one WriteEnd, which pops these entries.
-            _stack.Push(text);
+            _stack.Value.Push(text);
 
             if (TrackTime)
             {
                 long nNow = 0;
                 QueryPerformanceCounter(ref nNow);
-                _perfStack.Push(nNow);
+                _perfStack.Value.Push(nNow);
             }
 
             Write("Start " + text, highlight);
 
             // The indent grows after the Start line, so that line stays at the outer level and
             // nested lines shift by IndentSize.
-            _indent = new string(' ', _indent.Length + IndentSize);
+            _indent.Value = new string(' ', _indent.Value.Length + IndentSize);
         }
 
         /// <summary>
@@ -201,27 +201,27 @@ namespace Briraria.Logging
             // The indent shrinks before the End line, so that line aligns with its Start. An extra
             // WriteEnd makes the length negative, and the string constructor throws
             // ArgumentOutOfRangeException.
-            _indent = new string(' ', _indent.Length - IndentSize);
+            _indent.Value = new string(' ', _indent.Value.Length - IndentSize);
             if (TrackTime)
             {
                 long nNow = 0;
                 bool ok = QueryPerformanceCounter(ref nNow);
                 if (ok)
                 {
-                    long nThen = (long)_perfStack.Pop();
+                    long nThen = (long)_perfStack.Value.Pop();
                     // Example: 25000 ticks at a frequency of 10000000 give 0.0025 s, shown as
                     // "2.500000 ms ".
                     float nDiff = (nNow - nThen) / (float)_perfFrequency;
                     float nMs = nDiff * 1000;
                     // Held until the next Write, which is the End line below; that Write resets
                     // it.
-                    _perfTime = String.Format("{0:0.000000} ms ", nMs);
+                    _perfTime.Value = String.Format("{0:0.000000} ms ", nMs);
                 }
                 else
-                    _perfTime = "(error)";
+                    _perfTime.Value = "(error)";
             }
 
-            Write("End " + _stack.Pop().ToString());
+            Write("End " + _stack.Value.Pop().ToString());
 
             if (FlushOnWrite)
                 Trace.Flush();
@@ -255,8 +255,8 @@ namespace Briraria.Logging
             // than 25 characters gives a negative count, and the constructor throws.
             string ps = ShowDateTime ? new string(' ', _startCol - dt.Length) : string.Empty;
             // Six digits, e.g. 42 becomes "000042".
-            string counter = ShowCounter ? string.Format("{0:000000} ", _counter++) : string.Empty;
-            string pt = TrackTime ? _perfTime : string.Empty;
+            string counter = ShowCounter ? string.Format("{0:000000} ", Interlocked.Increment(ref _counter) - 1) : string.Empty;
+            string pt = TrackTime ? _perfTime.Value : string.Empty;
             string tid = ShowThreadID ? string.Format("[{0:0000}] ", Thread.CurrentThread.ManagedThreadId) : string.Empty;
             // The user name is followed by a space. With no principal or identity, only the space
             // remains.
@@ -264,7 +264,7 @@ namespace Briraria.Logging
 
             // Order: thread, user, date, padding, counter, elapsed time, highlight mark, indent,
             // text.
-            string lineText = tid + up + dt + ps + counter + pt + (highlight ? "* " : "  ") + _indent + text;
+            string lineText = tid + up + dt + ps + counter + pt + (highlight ? "* " : "  ") + _indent.Value + text;
 
             try
             {
@@ -277,7 +277,7 @@ namespace Briraria.Logging
 
             // The elapsed time appears on one line only. Later lines show blanks until the next
             // WriteEnd sets it again.
-            _perfTime = _emptyPerfTime;
+            _perfTime.Value = _emptyPerfTime;
         }
 
         /// <summary>
@@ -741,11 +741,11 @@ namespace Briraria.Logging
             Output.Append(Environment.NewLine);
 
             Output.Append("       ");
-            // Without symbol info, shows the parent assembly's file name, whatever module the
-            // frame is in, and the native offset, e.g. 42 as "00042".
+            // Without symbol info, shows the file name of the module the frame is in and the
+            // native offset, e.g. 42 as "00042".
             if (sf.GetFileName() == null || sf.GetFileName().Length == 0)
             {
-                Output.Append(Path.GetFileName(GetParentAssembly().CodeBase));
+                Output.Append(method.Module.Name);
                 Output.Append(": N ");
                 Output.Append(String.Format("{0:#00000}", sf.GetNativeOffset()));
             }

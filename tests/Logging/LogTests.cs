@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Briraria.Logging;
 using Xunit;
 using TraceLevel = Briraria.Logging.TraceLevel;
@@ -95,6 +96,20 @@ namespace Tests.Logging
                 Assert.Contains("[THREADING] open scope-7", Written());
 
             Assert.Matches(@"\[THREADING\] close scope-7 \(EXEC: \d\d:\d\d:\d\d", Written());
+        }
+
+        [Fact]
+        public void TracersWriteEndClosesTheStartOfItsOwnThread()
+        {
+            var tracer = typeof(Log).Assembly.GetType("Briraria.Logging.Tracer");
+            Action<string> start = text => tracer.GetMethod("WriteStart", new[] { typeof(string) }).Invoke(null, new object[] { text });
+            start("main scan");
+            var worker = new Thread(() => start("worker scan"));
+            worker.Start();
+            worker.Join();
+            tracer.GetMethod("WriteEnd").Invoke(null, null);
+
+            Assert.Contains("End main scan", Written());
         }
     }
 }
