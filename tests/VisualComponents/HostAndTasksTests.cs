@@ -31,7 +31,8 @@ namespace Tests.VisualComponents
 
             ComDataConnect.GetData();
             Assert.True(ComDataConnect.RunFromDelo);
-            typeof(AppStart).GetMethod("SendData", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { Path.Combine(_dir, "adding") });
+            var sendData = typeof(AppStart).GetMethod("SendData", BindingFlags.NonPublic | BindingFlags.Static);
+            sendData.Invoke(null, new object[] { Path.Combine(_dir, "adding") });
 
             string[] lines = File.ReadAllLines(store);
             Assert.Equal("value\tfile count\t2", lines[0]);
@@ -40,6 +41,13 @@ namespace Tests.VisualComponents
 
             var refused = Assert.Throws<Exception>(() => ComDataConnect.SendData(files));
             Assert.Equal("Нет связи с BRIRARIAEnvironment: данные не получены.", refused.Message);
+            Assert.Equal(4, File.ReadAllLines(store).Length);
+
+            // A second insert from the program only says that the files are already sent.
+            string shown = null;
+            Dialogs.WhenShown<Form>(box => { shown = box.Text; box.Close(); });
+            sendData.Invoke(null, new object[] { Path.Combine(_dir, "adding") });
+            Assert.Equal("Внимание", shown);
             Assert.Equal(4, File.ReadAllLines(store).Length);
         }
 

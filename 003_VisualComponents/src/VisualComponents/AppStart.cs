@@ -77,7 +77,8 @@ namespace VisualComponents
             {
                 if (!ComDataConnect.iscreate)
                     MessageBox.Show(Resources.AlreadySent,Resources.WarningMB);
-                ComDataConnect.SendData(System.IO.Directory.GetFiles(path));
+                else
+                    ComDataConnect.SendData(System.IO.Directory.GetFiles(path));
             }
         }
     }
