@@ -183,6 +183,8 @@ namespace TwainDelo
                     cbDataSource.Items.Add(item);
                 TwainHelper.Options.DataSource = TwainHelper.GetDefaultSource();
                 cbDataSource.SelectedItem = TwainHelper.Options.DataSource;
+                // As in SetOptions and the filename handler: Submit needs a source and a prefix.
+                btnSubmit.Enabled = cbDataSource.Items.Count != 0 && txtDefaultFilename.Text.Length != 0;
             }
             catch (Exception ex)
             {

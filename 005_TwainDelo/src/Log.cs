@@ -65,11 +65,10 @@ namespace TwainDelo
         {
             // A switch for a group with no configured level has level Off (0).
             var local = sw ?? new TraceSwitch(group, group);
-            // TraceLevel runs Off 0, Error 1, Warning 2, Info 3, Verbose 4, and the test is switch
-            // >= 4 - level. With the switch at Verbose every level passes. At Error (1) a Verbose
-            // message passes (1 >= 0), but an Error message does not (1 >= 3 fails). At Off only
-            // Verbose messages pass.
-            return (int)local.Level >= (int)TraceLevel.Verbose - (int)level;
+            // TraceLevel runs Off 0, Error 1, Warning 2, Info 3, Verbose 4, and a message passes
+            // when the switch is at its level or above. With the switch at Verbose every level
+            // passes. At Error only Error messages pass, and at Off none.
+            return (int)local.Level >= (int)level;
         }
 
         /// <summary>

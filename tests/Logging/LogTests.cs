@@ -99,6 +99,18 @@ namespace Tests.Logging
         }
 
         [Fact]
+        public void TwainDelosLogPassesWhatTheGroupsLevelAllows()
+        {
+            global::TwainDelo.Log.CloseUpdatingLog();
+            global::TwainDelo.Log.Write("twain scan error", System.Diagnostics.TraceLevel.Error, "Scan");
+            global::TwainDelo.Log.Write("twain scan detail", System.Diagnostics.TraceLevel.Verbose, "Scan");
+
+            string text = Written();
+            Assert.Contains("twain scan error", text);
+            Assert.DoesNotContain("twain scan detail", text);
+        }
+
+        [Fact]
         public void TracersWriteEndClosesTheStartOfItsOwnThread()
         {
             var tracer = typeof(Log).Assembly.GetType("Briraria.Logging.Tracer");

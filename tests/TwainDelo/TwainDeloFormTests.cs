@@ -80,13 +80,25 @@ namespace Tests.TwainDelo
             var setup = new TwainSetup("ShowUI=1\nDefaultSource=Flatbed\nUseTwain2=0\n");
             using (var form = Start(setup))
             {
-                Control<CheckBox>(form, "twain2CheckBox").Checked = true;
+                var twain2 = Control<CheckBox>(form, "twain2CheckBox");
+                var submit = Control<Button>(form, "btnSubmit");
+                twain2.Checked = true;
 
                 Assert.True(TwainHelper.DeviceManager.IsTwain2Compatible);
                 var sources = Control<ComboBox>(form, "cbDataSource");
                 Assert.Equal(new object[] { "Scanner 2" }, sources.Items.Cast<object>().ToArray());
                 Assert.Equal("Scanner 2", sources.SelectedItem);
                 Assert.Equal("Scanner 2", TwainHelper.Options.DataSource);
+                Assert.True(submit.Enabled);
+
+                // A mode without sources leaves nothing to scan from, until a mode with sources is back.
+                twain2.Checked = false;
+                Directory.Delete(Path.Combine(setup.Sources, "twain2", "Scanner 2"), true);
+                twain2.Checked = true;
+                Assert.Empty(sources.Items);
+                Assert.False(submit.Enabled);
+                twain2.Checked = false;
+                Assert.True(submit.Enabled);
             }
         }
     }
