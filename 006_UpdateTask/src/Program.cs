@@ -332,8 +332,9 @@ namespace UpdateTask
             try
             {
                 // Status lines from the update module are forwarded through ChangeStatus, so they
-                // also reach this task's own pipe client when one exists.
-                var process = new PipeServer(pipeId, timeout * 1000, s => ChangeStatus(s))
+                // also reach this task's own pipe client when one exists. Each line is an argument,
+                // not a format, so braces in it are kept as they are.
+                var process = new PipeServer(pipeId, timeout * 1000, s => ChangeStatus("{0}", s))
                     .Do(() => ProcessHelper.StartProcess(_startModulePath,
                                                          String.Format(@"-instance {0} -workdir ""{1}"" -pipe ""{2}""", _instance, _workDir, pipeId)
                                                          + (_pauseOnExit ? @" -pause" : ""),

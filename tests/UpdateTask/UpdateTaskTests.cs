@@ -95,11 +95,11 @@ namespace Tests.UpdateTask
             return Path.Combine(Temp, Guid.NewGuid().ToString("N"));
         }
 
-        /// <summary>The line the start module reports: the MD5 of the UpdateCommon.dll it ran with.</summary>
+        /// <summary>The line the start module reports: the MD5 of the UpdateCommon.dll it ran with, its name in braces.</summary>
         public static string ModuleStatus()
         {
             using (var md5 = MD5.Create())
-                return "UpdateModule: UpdateCommon.dll " + BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(Path.Combine(Run.Bin, "UpdateModule", "UpdateCommon.dll"))));
+                return "UpdateModule: {UpdateCommon.dll} " + BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(Path.Combine(Run.Bin, "UpdateModule", "UpdateCommon.dll"))));
         }
     }
 
