@@ -1,8 +1,8 @@
 // Stand-in for the interop declarations of the FineReader Visual Components (their type library),
-// which can't be had here. Compiled with 004's files into Interop.FineReaderVisualComponents. Not the
-// components: the event interfaces and delegates the sink helpers use, the interfaces that 004's COM
-// classes implement (only what those classes declare), and for the program a plain
-// ComponentSynchronizer, since Mono has no COM.
+// which can't be had here. Compiled with the files in FineReaderVisualComponents/ into
+// Interop.FineReaderVisualComponents. Not the components: the event interfaces and delegates the sink
+// helpers use, the interfaces that their COM classes implement (only what those classes declare), and
+// for the program a plain ComponentSynchronizer, since Mono has no COM.
 using FREngine;
 
 namespace FineReaderVisualComponents
@@ -91,7 +91,7 @@ namespace FineReaderVisualComponents
     public delegate void DITextEditorEvents_OnActivePageChangingEventHandler(FRPage page, out bool cancel);
     public delegate void DITextEditorEvents_OnOptionsChangedEventHandler();
 
-    // The interfaces of 004's COM classes, each with what its class declares.
+    // The interfaces of the COM classes in FineReaderVisualComponents/, each with what its class declares.
     public interface ISpellWordCollection
     {
         void Insert(SpellWord Value, int Index);

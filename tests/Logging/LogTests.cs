@@ -8,7 +8,7 @@ using TraceLevel = Briraria.Logging.TraceLevel;
 
 namespace Tests.Logging
 {
-    /// <summary>L1: what Log writes, seen through a listener as the log file sees it.</summary>
+    /// <summary>What Log writes, seen through a listener as the log file sees it.</summary>
     public class LogTests : IDisposable
     {
         readonly StringWriter _output = new StringWriter();

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.VisualComponents
 {
-    /// <summary>V8 and V9, behind the licence: the hand-over to the host and the tasks dialog's settings.</summary>
+    /// <summary>Behind the licence: the hand-over to the host and the tasks dialog's settings.</summary>
     public class HostAndTasksTests
     {
         readonly string _dir = Path.Combine(Path.GetTempPath(), "HostAndTasksTests", Guid.NewGuid().ToString("N"));

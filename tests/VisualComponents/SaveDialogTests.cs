@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.VisualComponents
 {
-    /// <summary>V7, behind the licence: the save dialog and the option dialogs it opens.</summary>
+    /// <summary>Behind the licence: the save dialog and the option dialogs it opens.</summary>
     public class SaveDialogTests : IDisposable
     {
         readonly VariantOptions _variants = Dialogs.FormVariantOptions();

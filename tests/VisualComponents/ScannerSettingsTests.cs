@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.VisualComponents
 {
-    /// <summary>V4, behind the licence: the scanner settings dialog on the stand-in scan manager.</summary>
+    /// <summary>Behind the licence: the scanner settings dialog on the stand-in scan manager.</summary>
     public class ScannerSettingsTests
     {
         readonly string _dir = Path.Combine(Path.GetTempPath(), "ScannerSettingsTests", Guid.NewGuid().ToString("N"));

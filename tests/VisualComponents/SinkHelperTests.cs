@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.VisualComponents
 {
-    /// <summary>I1: the sink helpers hand the component's callbacks to the handlers set.</summary>
+    /// <summary>The sink helpers hand the component's callbacks to the handlers set.</summary>
     public class SinkHelperTests
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.VisualComponents
 {
-    /// <summary>V1: VisualComponents started as the host starts it, with its data in the host store.</summary>
+    /// <summary>VisualComponents started as the host starts it, with its data in the host store.</summary>
     public class StartTests
     {
         const string ProgId = "VisualComponentsX.ImageViewer.10";
