@@ -34,7 +34,6 @@ namespace TwainDelo
         {
             // Values longer than 499 characters are cut off by GetPrivateProfileString.
             var sb = new StringBuilder(500);
-            sb = new StringBuilder(500);
             GetPrivateProfileString(appName, "UseTwain2", "", sb, (uint)sb.Capacity, pathToIni);
             int showui = 0;
             // A missing or non-numeric value forces ShowUI. TryParse leaves 0 then, so UseTwain2

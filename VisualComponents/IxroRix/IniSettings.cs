@@ -147,8 +147,7 @@ namespace IxroRix
         {
             // A stored value that is not a number does not fall back to the default here, so the
             // -1 checks in Load only catch missing keys.
-            int value = SystemFunctions.GetPrivateProfileInt(appname, key, defparam, filename);
-            return value;
+            return SystemFunctions.GetPrivateProfileInt(appname, key, defparam, filename);
         }
         /// <summary>
         /// Запись строщечного Параметра в файл ini

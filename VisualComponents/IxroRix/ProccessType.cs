@@ -22,8 +22,7 @@ namespace IxroRix
         /// </summary>
         public static ProccessType SetProcces(ProccessEnum pe)
         {
-            var action = pe;
-            switch (action)
+            switch (pe)
             {
 
                 case ProccessEnum.Recognize:
