@@ -54,7 +54,7 @@ namespace UpdateTask
         {
             try
             {
-                LoadCmdParamS(args);
+                LoadCmdParams(args);
                 if (_showHelp)
                 {
                     Console.WriteLine(Resources.Usages);
@@ -75,7 +75,7 @@ namespace UpdateTask
             }
         }
 
-        private static void LoadCmdParamS(String[] args)
+        private static void LoadCmdParams(String[] args)
         {
             var currentPar = "";
             if (args == null)
