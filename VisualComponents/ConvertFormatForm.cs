@@ -11,7 +11,7 @@ namespace VisualComponents
     /// <summary>
     /// Сохранение: формат (из вариантов, разрешённых настройкой ValidFormats), имя файла, только
     /// выделенные страницы, и параметры формата. По OK в настройках остаётся ровно тот формат
-    /// экспорта, который означает выбор: fileExportFormat для текста и PDF, imgeFormat для картинок.
+    /// экспорта, который означает выбор: fileExportFormat для текста и PDF, imageFormat для картинок.
     /// </summary>
     public class ConvertFormatForm : Form
     {
@@ -149,13 +149,13 @@ namespace VisualComponents
             iniSettings.exFn = opt.ext;
             iniSettings._selectedPages = chbSelectedPages.Checked;
             iniSettings.fileExportFormat = null;
-            iniSettings.imgeFormat = null;
+            iniSettings.imageFormat = null;
             if (opt.EType == VariantOptions.ExportType.pdf)
                 iniSettings.fileExportFormat = FileExportFormatEnum.FEF_PDF;
             else if (opt.EType == VariantOptions.ExportType.text)
                 iniSettings.fileExportFormat = TextFormats[opt.id];
             else
-                iniSettings.imgeFormat = ImageFormat(opt);
+                iniSettings.imageFormat = ImageFormat(opt);
             DialogResult = DialogResult.OK;
         }
 

@@ -29,7 +29,7 @@ namespace VisualComponents
             rbColor.Enabled = (tCDepth != null);
 
             // Setting Checked raises that button's CheckedChanged handler, which already runs
-            // New(). SetDerpt then runs once more below.
+            // ChangeDepth(). SetDepth then runs once more below.
             switch (imp.curDepth.id)
             {
                 case "Bw" : rbBt.Checked = true;                    
@@ -41,7 +41,7 @@ namespace VisualComponents
                 default:
                     break;
             }
-            SetDerpt();
+            SetDepth();
             if (imp.id == "Tiff")
             {
                 chbAllToOne.Enabled = true;
@@ -53,7 +53,7 @@ namespace VisualComponents
         /// Makes curDepth follow the checked depth button. For Tiff it shows that depth's stored
         /// compression; for other formats it disables compression and multi-page.
         /// </summary>
-        private void SetDerpt()
+        private void SetDepth()
         {
             string findCid = "";
             if (rbBt.Checked)
@@ -98,13 +98,13 @@ namespace VisualComponents
         }
 
         /// <summary>
-        /// Order matters: GetCompres saves the compression under the previous depth before SetDerpt
+        /// Order matters: GetCompres saves the compression under the previous depth before SetDepth
         /// replaces curDepth.
         /// </summary>
-        private void New() 
+        private void ChangeDepth() 
         {
             GetCompres();
-            SetDerpt();
+            SetDepth();
         }
 
         /// <summary>
@@ -160,19 +160,19 @@ namespace VisualComponents
         private void rbBt_CheckedChanged(object sender, EventArgs e)
         {
             DepthBt(true);
-            New();
+            ChangeDepth();
         }
 
         private void rbGray_CheckedChanged(object sender, EventArgs e)
         {
             DepthBt(false);
-            New();
+            ChangeDepth();
         }
 
         private void rbColor_CheckedChanged(object sender, EventArgs e)
         {
             DepthBt(false);
-            New();
+            ChangeDepth();
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace VisualComponents
             {
                 iniSettings.Load();
                 InitImageTypes();
-                InitImageTypes2();
+                InitTypesWithoutDepths();
                 variantOptions.Load();
                 loadProfile();
 
@@ -108,7 +108,7 @@ namespace VisualComponents
             }
             finally
             {
-                StopProcccess();
+                StopProccess();
             }
         }
     }

@@ -111,7 +111,7 @@ public partial class VisualComponentsForm : Form
 
 
 
-    bool sendet = false;
+    bool filesSent = false;
     public bool FServiceStart = false;
 
 
@@ -688,7 +688,7 @@ public partial class VisualComponentsForm : Form
         if (NoDocumentNoPages()) { 
             return;
         }
-        if(InCollectionNoOneScaned(GetSelectedPages(true)))
+        if(NoRecognizedPages(GetSelectedPages(true)))
         {
             MessageBox.Show(this, Resources.NoOneRecognizePages, Resources.WarningMB);
             return;
@@ -890,17 +890,17 @@ public partial class VisualComponentsForm : Form
             if (Percentage != 100)
             {
 
-                EntrieProcess(Percentage);
+                SetProgress(Percentage);
                 // Processing runs on the UI thread, so pumping messages here is what lets the
                 // progress bar repaint and the menus respond while pages are processed.
                 Application.DoEvents();
             }
             else
             {
-                // At 100 percent the form leaves the busy state. StopProcccess re-enables the
+                // At 100 percent the form leaves the busy state. StopProccess re-enables the
                 // menus and toolbar and resets the progress bar to 0.
                 cancel = true;
-                StopProcccess();
+                StopProccess();
             }
         }
         catch (Exception ex)
@@ -1058,12 +1058,11 @@ public partial class VisualComponentsForm : Form
         // Only a launch from the host gets the attachment prompt; a standalone run just saves
         // settings.
         if (!_runFromDelo) return;
-        // sendet is set once files have been handed over, so the user is not asked a second time.
-        if (!sendet)
+        // filesSent is set once files have been handed over, so the user is not asked a second time.
+        if (!filesSent)
         {
-            // IsNoEmptyFiles returns true when the folder is empty. The prompt appears only when
-            // the folder holds files.
-            if (SendData != null && !IsNoEmptyFiles() && MessageBox.Show(this, Resources.AttachesSaveFiles, Resources.WarningMB, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            // The prompt appears only when the adding path holds files.
+            if (SendData != null && !AddingPathIsEmpty() && MessageBox.Show(this, Resources.AttachesSaveFiles, Resources.WarningMB, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 try
                 {
@@ -1145,14 +1144,14 @@ public partial class VisualComponentsForm : Form
                 }
                 // This runs independently of the format export above. When both formats have
                 // values, one save produces both kinds of file.
-                if (iniSettings.imgeFormat.HasValue)
+                if (iniSettings.imageFormat.HasValue)
                 {
                     // Only Tiff with _multiImage set goes into one multipage file. Every other
                     // image format gets one file per page.
                     if (iniSettings._multiImage && variantOptions.curImageOpt.id == "Tiff")
                     {
                         string fileName = UtilFunctions.ResultFilePathName(iniSettings, ref num, true);
-                        MultipageImageWriter miw = engineLoader.Engine.CreateMultipageImageWriter(fileName, iniSettings.imgeFormat.Value);
+                        MultipageImageWriter miw = engineLoader.Engine.CreateMultipageImageWriter(fileName, iniSettings.imageFormat.Value);
                         foreach (FRPage page in pages)
                         {
                             miw.AddPage(page.ImageDocument.ColorImage);
@@ -1170,7 +1169,7 @@ public partial class VisualComponentsForm : Form
                         {
                             string file = UtilFunctions.ResultFilePathName(iniSettings, ref num, true);
                             Document.Application.CreatePrepareImageMode();
-                            page.ImageDocument.ColorImage.WriteToFile(file, iniSettings.imgeFormat.Value, engineLoader.Engine.CreateImageModification(), null);
+                            page.ImageDocument.ColorImage.WriteToFile(file, iniSettings.imageFormat.Value, engineLoader.Engine.CreateImageModification(), null);
                         }
                     }
                 }
@@ -1185,7 +1184,7 @@ public partial class VisualComponentsForm : Form
 
     private void btInsert_Click(object sender, EventArgs e)
     {
-        if (IsNoEmptyFiles())
+        if (AddingPathIsEmpty())
         {
             MessageBox.Show(Resources.NoFiles, Resources.WarningMB, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return;
@@ -1193,7 +1192,7 @@ public partial class VisualComponentsForm : Form
         InsertFiles();
         toolInsert.Enabled = false;
         // This marks the files as sent, so closing does not offer them again.
-        sendet = true;
+        filesSent = true;
         // The form closes only when _CloseFR is exactly "yes".
         if (iniSettings._CloseFR =="yes")
         Close();
@@ -1256,7 +1255,7 @@ public partial class VisualComponentsForm : Form
         variantOptions.Add(new ImageOption("Jpeg2k", "Jpeg2k", "jp2", VariantOptions.ExportType.image, depthJCollectionJ));
     }
 
-    private void InitImageTypes2()
+    private void InitTypesWithoutDepths()
     {
         // InitImageTypes must run first. Without a "Bmp" entry, Find returns null and this line
         // throws.
@@ -1298,7 +1297,7 @@ public partial class VisualComponentsForm : Form
         about.ShowDialog();
     }
 
-    private bool IsNoEmptyFiles()
+    private bool AddingPathIsEmpty()
     {
         string[] fileEntries = Directory.GetFiles(iniSettings.addingPath);
         return fileEntries.Length == 0;
@@ -1376,7 +1375,7 @@ public partial class VisualComponentsForm : Form
         return false;
     }
 
-    private bool InCollectionNoOneScaned(List<FRPage> pages)
+    private bool NoRecognizedPages(List<FRPage> pages)
     {
         foreach (FRPage page in pages)
         {
@@ -1501,7 +1500,7 @@ public partial class VisualComponentsForm : Form
 
    
     /// <summary>
-    /// Marks the form busy. Open and scan refuse to run until StopProcccess sets the state back to
+    /// Marks the form busy. Open and scan refuse to run until StopProccess sets the state back to
     /// No.
     /// </summary>
     private void StartProccess(ProccessType.ProccessEnum pt)
@@ -1513,7 +1512,7 @@ public partial class VisualComponentsForm : Form
         enableButtonsForTextEditor(false);
     }
 
-    private void StopProcccess()
+    private void StopProccess()
     {
         currentProccess = ProccessType.SetProcces(ProccessType.ProccessEnum.No);
         toolStripStatusLabel1.Text = currentProccess.NameCurrentProccess;
@@ -1522,7 +1521,7 @@ public partial class VisualComponentsForm : Form
         enableButtonsForTextEditor(true);
     }
 
-    private void EntrieProcess(int progress)
+    private void SetProgress(int progress)
     {
         toolStripProgressBar1.Value = progress;
     }
@@ -1544,7 +1543,7 @@ public partial class VisualComponentsForm : Form
         if (TasksForm.MyShow(engineLoader, iniSettings, true, true))
         {
             InsertFiles();
-            sendet = true;
+            filesSent = true;
             Close();
         }
 

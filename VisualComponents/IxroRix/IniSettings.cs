@@ -18,7 +18,7 @@ namespace IxroRix
         const string appname = "BrirariaFine";
         public string PathAndFileName { get { return addingPath + "\\" + fileName; } }
         public FileExportFormatEnum? fileExportFormat = null;
-        public ImageFileFormatEnum? imgeFormat = (ImageFileFormatEnum)3;
+        public ImageFileFormatEnum? imageFormat = (ImageFileFormatEnum)3;
         public PDFExportModeEnum? pdfExportFormat = null;
         public string addingPath = "";
         public string fileName = ""; // Имя файла без пути и без расширения

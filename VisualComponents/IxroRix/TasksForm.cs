@@ -9,16 +9,16 @@ namespace IxroRix
     public partial class TasksForm : Form
     {
         IniSettings iniset;
-        EngineLoader.EngineLoader egineLoader;
+        EngineLoader.EngineLoader engineLoader;
 
         /// <summary>
         /// The constructor is protected, so callers open this dialog through MyShow.
         /// </summary>
-        protected TasksForm(EngineLoader.EngineLoader _egineLoader, IniSettings _iniset)
+        protected TasksForm(EngineLoader.EngineLoader _engineLoader, IniSettings _iniset)
         {
             InitializeComponent();
             iniset = _iniset;
-            egineLoader = _egineLoader;
+            engineLoader = _engineLoader;
         }
 
         private void TasksForm_Load(object sender, EventArgs e)
@@ -48,11 +48,11 @@ namespace IxroRix
         /// was exported. If the stored setting hides the dialog and showonly is false, it returns
         /// false without showing anything.
         /// </summary>
-        public static bool MyShow(EngineLoader.EngineLoader _egineLoader, IniSettings _iniset, bool dialog = true, bool showonly = false)
+        public static bool MyShow(EngineLoader.EngineLoader _engineLoader, IniSettings _iniset, bool dialog = true, bool showonly = false)
         {
             if (_iniset._TasksShowTasksDialog || showonly)
             {
-                using (TasksForm tfDialog = new TasksForm(_egineLoader, _iniset))
+                using (TasksForm tfDialog = new TasksForm(_engineLoader, _iniset))
                 {
                     // When opened with showonly, the dialog is kept out of the taskbar.
                     tfDialog.ShowInTaskbar = (showonly) ? false : true;
@@ -71,7 +71,7 @@ namespace IxroRix
                 // Disabling the form blocks a second click while scanning runs. The finally block
                 // re-enables it even if scanning throws.
                 this.Enabled = false;
-                Acanning();
+                Scanning();
             }
             finally
             {
@@ -107,14 +107,14 @@ namespace IxroRix
         {
         }
 
-        private void Acanning()
+        private void Scanning()
         {
             // An empty name becomes "scan" before Save, so the stored file name is never empty.
             if (tbFileName.Text.Length == 0)
                 tbFileName.Text = "scan";
             Save();
 
-            FREngine.ScanManager scanManager = egineLoader.Engine.CreateScanManager();
+            FREngine.ScanManager scanManager = engineLoader.Engine.CreateScanManager();
             VisualComponents.SelectScanerForm.ActualScanerSettings(scanManager, iniset);
             
             if (VisualComponents.SelectScanerForm.Showing(iniset))
@@ -153,7 +153,7 @@ namespace IxroRix
             if (fileNames.Count > 0)
             {
                 #region Определяем-создаем документ для сканобразов и синтеза
-                FREngine.FRDocument frDoc = egineLoader.Engine.CreateFRDocument();
+                FREngine.FRDocument frDoc = engineLoader.Engine.CreateFRDocument();
                 for (int ifile = 0; ifile < fileNames.Count; ifile++)
                 {
                     string file = fileNames[ifile];
@@ -174,7 +174,7 @@ namespace IxroRix
                     exportFormat = FREngine.FileExportFormatEnum.FEF_DOCX;
                     fileExt = "docx";
 
-                    rtfParam = egineLoader.Engine.CreateRTFExportParams();
+                    rtfParam = engineLoader.Engine.CreateRTFExportParams();
                     rtfParam.KeepLines = true;
                     rtfParam.KeepPages = true;
                     rtfParam.PageSynthesisMode = FREngine.RTFPageSynthesisModeEnum.RPSM_AddPictureAndText;
@@ -188,7 +188,7 @@ namespace IxroRix
                     exportFormatProfile = "DocumentArchiving_Accuracy";
                     exportFormat = FREngine.FileExportFormatEnum.FEF_PDF;
                     fileExt = "pdf";
-                    pdfParam = egineLoader.Engine.CreatePDFExportParams();
+                    pdfParam = engineLoader.Engine.CreatePDFExportParams();
                     pdfParam.MRCMode = FREngine.PDFMRCModeEnum.PDFMM_Always;
                     pdfParam.ResolutionType = FREngine.PDFResolutionTypeEnum.PDFRT_Resolution300;
                     pdfParam.Scenario = FREngine.PDFExportScenarioEnum.PDFES_Archiving;
@@ -196,9 +196,9 @@ namespace IxroRix
                     exportParams = pdfParam;
                 }
                 // The profile is loaded before Process, so recognition runs with it.
-                egineLoader.Engine.LoadPredefinedProfile(exportFormatProfile);
+                engineLoader.Engine.LoadPredefinedProfile(exportFormatProfile);
 
-                FREngine.SynthesisParamsForPage synthesisParams = egineLoader.Engine.CreateSynthesisParamsForPage();
+                FREngine.SynthesisParamsForPage synthesisParams = engineLoader.Engine.CreateSynthesisParamsForPage();
                 synthesisParams.AllowGrayBackgroundColor = true;
                 synthesisParams.CorrectDynamicRange = true;
                 frDoc.Process(null, synthesisParams, null);

@@ -153,12 +153,12 @@ namespace IxroRix
         }
 
         /// <summary>
-        /// The output folder, name and extension are taken from the settings, and curnum is
+        /// The output folder, name and extension are taken from the settings, and curNum is
         /// advanced just as in the overload below.
         /// </summary>
-        public static string ResultFilePathName(IniSettings cf, ref int curnum, bool begnul = false)
+        public static string ResultFilePathName(IniSettings cf, ref int curNum, bool firstEmpty = false)
         {
-            return ResultFilePathName(cf.fileName, cf.exFn, cf.addingPath, ref curnum, begnul);
+            return ResultFilePathName(cf.fileName, cf.exFn, cf.addingPath, ref curNum, firstEmpty);
         }
 
         /// <summary>

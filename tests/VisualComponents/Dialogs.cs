@@ -31,13 +31,13 @@ namespace Tests.VisualComponents
             timer.Start();
         }
 
-        /// <summary>The save formats as the main form's load builds them (InitImageTypes, InitImageTypes2).</summary>
+        /// <summary>The save formats as the main form's load builds them (InitImageTypes, InitTypesWithoutDepths).</summary>
         public static VariantOptions FormVariantOptions()
         {
             var field = typeof(VisualComponentsForm).GetField("variantOptions", BindingFlags.NonPublic | BindingFlags.Static);
             field.SetValue(null, new VariantOptions());
             var form = FormatterServices.GetUninitializedObject(typeof(VisualComponentsForm));
-            foreach (var method in new[] { "InitImageTypes", "InitImageTypes2" })
+            foreach (var method in new[] { "InitImageTypes", "InitTypesWithoutDepths" })
                 typeof(VisualComponentsForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
             return (VariantOptions)field.GetValue(null);
         }

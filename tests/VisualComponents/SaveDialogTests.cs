@@ -39,7 +39,7 @@ namespace Tests.VisualComponents
             tiff.curDepth.curCompres = tiff.curDepth.Compres.Single(c => c.id == "CcittGroup4");
             using (var form = Choose("Tiff", "letter"))
                 Assert.Equal(DialogResult.OK, form.DialogResult);
-            Assert.Equal(ImageFileFormatEnum.IFF_TiffBwCcittGroup4, _ini.imgeFormat);
+            Assert.Equal(ImageFileFormatEnum.IFF_TiffBwCcittGroup4, _ini.imageFormat);
             Assert.Null(_ini.fileExportFormat);
             Assert.Equal("letter", _ini.fileName);
             Assert.Equal("tif", _ini.exFn);
@@ -47,12 +47,12 @@ namespace Tests.VisualComponents
 
             using (Choose("PDF", "letter")) { }
             Assert.Equal(FileExportFormatEnum.FEF_PDF, _ini.fileExportFormat);
-            Assert.Null(_ini.imgeFormat);
+            Assert.Null(_ini.imageFormat);
             Assert.Equal("pdf", _ini.exFn);
 
             using (Choose("DOCX", "report")) { }
             Assert.Equal(FileExportFormatEnum.FEF_DOCX, _ini.fileExportFormat);
-            Assert.Null(_ini.imgeFormat);
+            Assert.Null(_ini.imageFormat);
             Assert.Equal("docx", _ini.exFn);
         }
 
