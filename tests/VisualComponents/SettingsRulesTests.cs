@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.VisualComponents
 {
-    /// <summary>The rules beneath VisualComponents' jobs: office.ini and the result file names.</summary>
+    /// <summary>The rules that VisualComponents rests on: office.ini and the result file names.</summary>
     public class SettingsRulesTests
     {
         readonly string _dir = Path.Combine(Path.GetTempPath(), "SettingsRulesTests", Guid.NewGuid().ToString("N"));
